@@ -1,0 +1,106 @@
+namespace AlmeLor.RDP
+{
+    // RDP support
+    using System;
+    using System.Runtime.InteropServices;
+
+
+    /// <summary>
+    /// Communication via an RDP virtual channel.
+    /// </summary>
+    public class RdpDriverCommunication : AbstractDriverCommunication, IDriverCommunication
+    {
+        public RemoteMode Mode { get { return RemoteMode.RDP; } }
+        public uint ClientMajorVersion { get { return 0; } }
+        public uint ClientMinorVersion { get { return 1; } }
+
+        private IntPtr vcHandle;
+        
+
+        public RdpDriverCommunication(bool verbose = false)
+        {
+            // Session -1 asks for the current session. On failure vcHandle stays IntPtr.Zero, and
+            // later reads then fail instead of the constructor throwing.
+            if ((vcHandle = WtsApi32.WTSVirtualChannelOpen(IntPtr.Zero, -1, "olyvc"))
+                == IntPtr.Zero) {
+                if (verbose) {
+                    Console.WriteLine($"RDP Error: WTSVirtualChannelOpen() failed: {Kernel32.GetLastError()}");
+                }
+
+                return;
+            }
+        }
+
+
+        public bool ReadEventcode(out DeviceEvent eventDescr, bool verbose = false)
+        {
+            eventDescr = new DeviceEvent();
+            // The request is one zero byte.
+            byte[] request = new byte[1];
+            int written = 0;
+            if (!WtsApi32.WTSVirtualChannelWrite(vcHandle, request, request.Length, ref written)) {
+                if (verbose) {
+                	Console.WriteLine("RDP Error: Failed writing to virtual channel");
+                }
+                
+                return false;
+            }
+
+            
+            byte[] response = new byte[5];
+            int read = 0;
+
+            // Waits at most 100 ms for up to 5 bytes.
+            if (!WtsApi32.WTSVirtualChannelRead(vcHandle, 100, response, response.Length, ref read)) {
+                if (verbose) {
+                	Console.WriteLine("RDP Error: Failed reading from virtual channel");
+                }
+
+                return false;
+            }
+
+            // This returns false even after a successful read, so the response is never turned
+            // into an event.
+            return false;
+        }
+
+
+        // DllImport is used to import library of non .NET unmanaged code at run time.
+        // The name of the class does not matter here. However, to be neat, class name should
+        // match DLL imported.
+        private class WtsApi32 {
+            /// <summary>
+            /// This import has no SetLastError, so the GetLastError value logged on open failure
+            /// may not belong to this call.
+            /// </summary>
+            [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelOpen")]
+            public static extern IntPtr WTSVirtualChannelOpen(
+                            IntPtr server,
+                            int sessionId,
+                            [MarshalAs(UnmanagedType.LPStr)] string virtualName);
+
+            [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelWrite", SetLastError = true)]
+            public static extern Boolean WTSVirtualChannelWrite(
+                            IntPtr channelHandle,
+                            byte[] data,
+                            int length, 
+                            ref int bytesWritten);
+
+            [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelRead", SetLastError = true)]
+            public static extern Boolean WTSVirtualChannelRead(
+                            IntPtr channelHandle, 
+                            int TimeOut, // in ms
+                            byte[] data,
+                            int length, 
+                            ref int bytesReaded);
+
+            [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelClose")]
+            public static extern Boolean WTSVirtualChannelClose(IntPtr channelHandle);
+        }
+
+        private class Kernel32 {
+            [DllImport("Kernel32.dll", EntryPoint="GetLastError")]
+            public static extern int GetLastError();
+        }
+    }
+}

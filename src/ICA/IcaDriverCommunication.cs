@@ -96,7 +96,7 @@ namespace AlmeLor.ICA
 				eventDescr.buttonEventCode = button;
 				eventDescr.buttonEventValue = eventValue;
 			} else if (eventValue == 0) {
-				eventDescr.type = DeviceEventType.Connect;
+				eventDescr.type = DeviceEventType.Disconnect;
 			} else {
 				eventDescr.type = DeviceEventType.Connect;
 			}
@@ -134,6 +134,7 @@ namespace AlmeLor.ICA
 
 			if (verbose) {
 				Console.WriteLine("ICA: Awaiting response...");
+				Hexdump(data);
 			}
 			
 			VelvodorConnection.VelvodorComResponsePacket response = VelvodorConnection.VelvodorComResponsePacket.FromByteArray(data, 0);

@@ -1,5 +1,7 @@
 namespace AlmeLor
 {
+    using System;
+
     /// <summary>
     /// Base class for Citrix API abstraction.
     /// </summary>
@@ -18,6 +20,56 @@ namespace AlmeLor
                 }
                 System.Console.WriteLine();
             }
+        }
+
+
+        /// <summary>
+        /// Turns a response's content word and queued count into eventDescr; ICA and RDP share
+        /// this layout.
+        /// </summary>
+        /// <returns><c>true</c>, if the content was parsed, <c>false</c> otherwise.</returns>
+        protected static bool ParseContent(uint content, uint queued, ref DeviceEvent eventDescr)
+        {
+            // A content of zero means the queue is empty, so deviceClass and queuedEvents are left
+            // at their defaults.
+            if (content == 0) {
+                eventDescr.type = DeviceEventType.None;
+                return true;
+            }
+
+            eventDescr.queuedEvents = queued;
+
+            // Content layout: bits 24 to 31 hold the device class, bits 8 to 23 the button code,
+            // and bits 0 to 7 the value. For example, 0x0F001201 is DS_7000, FuncA, press.
+            uint deviceClass = (content >> 24) & 0xff;
+            uint eventCode = (content >> 8) & 0xffff;
+            uint eventValue = (content) & 0xff;
+
+            // An unknown class or button code makes the parse fail, and the event should not be
+            // used.
+            if (!Enum.IsDefined(typeof(AlmeLor.Device.DeviceClass), (int)(deviceClass))) {
+                return false;
+            }
+
+            if (eventCode > 0 && !Enum.IsDefined(typeof(AlmeLor.Button.Button), (int)(eventCode))) {
+                return false;
+            }
+
+            AlmeLor.Device.DeviceClass cls = (AlmeLor.Device.DeviceClass)((int)(deviceClass));
+            eventDescr.deviceClass = cls;
+
+            if (eventCode > 0) {
+                AlmeLor.Button.Button button = (AlmeLor.Button.Button)((int)(eventCode));
+                eventDescr.type = DeviceEventType.ButtonEvent;
+                eventDescr.buttonEventCode = button;
+                eventDescr.buttonEventValue = eventValue;
+            } else if (eventValue == 0) {
+                eventDescr.type = DeviceEventType.Disconnect;
+            } else {
+                eventDescr.type = DeviceEventType.Connect;
+            }
+
+            return true;
         }
     }
 }

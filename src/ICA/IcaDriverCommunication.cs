@@ -62,46 +62,7 @@ namespace AlmeLor.ICA
 			eventDescr.usbVendor = response.UsbVendor;
 			eventDescr.usbProduct = response.UsbProduct;
 
-			// A content of zero means the queue is empty, so deviceClass and queuedEvents are left
-			// at their defaults.
-			if (response.Content == 0) {
-				eventDescr.type = DeviceEventType.None;
-				return true;
-			}
-
-			eventDescr.queuedEvents = response.Queued;
-
-			// Content layout: bits 24 to 31 hold the device class, bits 8 to 23 the button code,
-			// and bits 0 to 7 the value. For example, 0x0F001201 is DS_7000, FuncA, press.
-			uint deviceClass = (response.Content >> 24) & 0xff;
-			uint eventCode = (response.Content >> 8) & 0xffff;
-			uint eventValue = (response.Content) & 0xff;
-
-			// An unknown class or button code makes the parse fail, and the event should not be
-			// used.
-			if (!Enum.IsDefined(typeof(AlmeLor.Device.DeviceClass), (int)(deviceClass))) {
-				return false;
-			}
-
-			if (eventCode > 0 && !Enum.IsDefined(typeof(AlmeLor.Button.Button), (int)(eventCode))) {
-				return false;
-			}
-
-			AlmeLor.Device.DeviceClass cls = (AlmeLor.Device.DeviceClass)((int)(deviceClass));
-			eventDescr.deviceClass = cls;
-			
-			if (eventCode > 0) {
-				AlmeLor.Button.Button button = (AlmeLor.Button.Button)((int)(eventCode));
-				eventDescr.type = DeviceEventType.ButtonEvent;
-				eventDescr.buttonEventCode = button;
-				eventDescr.buttonEventValue = eventValue;
-			} else if (eventValue == 0) {
-				eventDescr.type = DeviceEventType.Disconnect;
-			} else {
-				eventDescr.type = DeviceEventType.Connect;
-			}
-
-			return true;
+			return ParseContent(response.Content, response.Queued, ref eventDescr);
 		}
 
 

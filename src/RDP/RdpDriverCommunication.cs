@@ -2,6 +2,7 @@ namespace AlmeLor.RDP
 {
     // RDP support
     using System;
+    using System.Buffers.Binary;
     using System.Runtime.InteropServices;
 
 
@@ -24,7 +25,7 @@ namespace AlmeLor.RDP
             if ((vcHandle = WtsApi32.WTSVirtualChannelOpen(IntPtr.Zero, -1, "olyvc"))
                 == IntPtr.Zero) {
                 if (verbose) {
-                    Console.WriteLine($"RDP Error: WTSVirtualChannelOpen() failed: {Kernel32.GetLastError()}");
+                    Console.WriteLine($"RDP Error: WTSVirtualChannelOpen() failed: {Marshal.GetLastWin32Error()}");
                 }
 
                 return;
@@ -59,9 +60,12 @@ namespace AlmeLor.RDP
                 return false;
             }
 
-            // This returns false even after a successful read, so the response is never turned
-            // into an event.
-            return false;
+            if (verbose) {
+                Hexdump(response);
+            }
+
+            // Bytes 0 to 3 hold the content word and byte 4 the queued count.
+            return ParseContent(BinaryPrimitives.ReadUInt32LittleEndian(response), response[4], ref eventDescr);
         }
 
 
@@ -69,11 +73,7 @@ namespace AlmeLor.RDP
         // The name of the class does not matter here. However, to be neat, class name should
         // match DLL imported.
         private class WtsApi32 {
-            /// <summary>
-            /// This import has no SetLastError, so the GetLastError value logged on open failure
-            /// may not belong to this call.
-            /// </summary>
-            [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelOpen")]
+            [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelOpen", SetLastError = true)]
             public static extern IntPtr WTSVirtualChannelOpen(
                             IntPtr server,
                             int sessionId,
@@ -96,11 +96,6 @@ namespace AlmeLor.RDP
 
             [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelClose")]
             public static extern Boolean WTSVirtualChannelClose(IntPtr channelHandle);
-        }
-
-        private class Kernel32 {
-            [DllImport("Kernel32.dll", EntryPoint="GetLastError")]
-            public static extern int GetLastError();
         }
     }
 }

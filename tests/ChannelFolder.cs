@@ -1,4 +1,4 @@
-// The channel tests set VIRTUAL_CHANNEL_DIR and Console.Out, which the whole process shares.
+// The channel tests change the current folder and Console.Out, which the whole process shares.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AlmeLor.Tests
@@ -8,16 +8,17 @@ namespace AlmeLor.Tests
 
 
 	/// <summary>
-	/// A fresh folder that VIRTUAL_CHANNEL_DIR names while the test runs: the client end of the
-	/// stand-in channels.
+	/// A fresh folder that is the current folder while the test runs: the client end of the stand-in
+	/// channels when VIRTUAL_CHANNEL_DIR is unset.
 	/// </summary>
 	public sealed class ChannelFolder : IDisposable
 	{
 		public string Path { get; } = Directory.CreateTempSubdirectory("almelor").FullName;
+		private readonly string previous = Environment.CurrentDirectory;
 
 		public ChannelFolder()
 		{
-			Environment.SetEnvironmentVariable("VIRTUAL_CHANNEL_DIR", Path);
+			Environment.CurrentDirectory = Path;
 		}
 
 		public void Write(string file, params byte[] data)
@@ -48,7 +49,7 @@ namespace AlmeLor.Tests
 
 		public void Dispose()
 		{
-			Environment.SetEnvironmentVariable("VIRTUAL_CHANNEL_DIR", null);
+			Environment.CurrentDirectory = previous;
 			Directory.Delete(Path, true);
 		}
 	}

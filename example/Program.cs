@@ -34,6 +34,7 @@ namespace AlmeLor.Example
 					Console.WriteLine("Usage: dotnet run --project example -- <dummy|ica|rdp> [count] [-v]");
 					return 2;
 			}
+			using IDisposable channel = driver as IDisposable;
 
 			Console.WriteLine($"Mode: {driver.Mode}, client version {driver.ClientMajorVersion}.{driver.ClientMinorVersion}");
 			for (int i = 0; i < count; i++) {

@@ -78,3 +78,14 @@ int WTSVirtualChannelRead(void *channelHandle, int timeOut, char *data, int leng
 	channel->position += *bytesRead;
 	return *bytesRead > 0;
 }
+
+/* Closes the channel and frees it; FALSE when there is none. */
+int WTSVirtualChannelClose(void *channelHandle)
+{
+	if (channelHandle == NULL) {
+		errno = EBADF;
+		return 0;
+	}
+	free(channelHandle);
+	return 1;
+}

@@ -9,7 +9,7 @@ namespace AlmeLor.RDP
     /// <summary>
     /// Communication via an RDP virtual channel.
     /// </summary>
-    public class RdpDriverCommunication : AbstractDriverCommunication, IDriverCommunication
+    public class RdpDriverCommunication : AbstractDriverCommunication, IDriverCommunication, IDisposable
     {
         public RemoteMode Mode { get { return RemoteMode.RDP; } }
         public uint ClientMajorVersion { get { return 0; } }
@@ -66,6 +66,16 @@ namespace AlmeLor.RDP
 
             // Bytes 0 to 3 hold the content word and byte 4 the queued count.
             return ParseContent(BinaryPrimitives.ReadUInt32LittleEndian(response), response[4], ref eventDescr);
+        }
+
+
+        /// <summary>
+        /// Closes the virtual channel; reads after this fail.
+        /// </summary>
+        public void Dispose()
+        {
+            WtsApi32.WTSVirtualChannelClose(vcHandle);
+            vcHandle = IntPtr.Zero;
         }
 
 

@@ -11,14 +11,14 @@ namespace AlmeLor
         /// Writes rows of 16 bytes, each prefixed by its offset in hex; the last row holds the
         /// remainder and an empty array prints nothing.
         /// </summary>
-        protected static void Hexdump(byte[] hex)
+        protected static void Hexdump(byte[] data)
         {
-            for (int row = 0; row < hex.Length; row += 16) {
-                System.Console.Write($"{row:x4}: ");
-                for (int i = row; i < (row + 16) && i < hex.Length; i++) {
-                    System.Console.Write($"{hex[i]:x2} ");
+            for (int row = 0; row < data.Length; row += 16) {
+                Console.Write($"{row:x4}: ");
+                for (int i = row; i < (row + 16) && i < data.Length; i++) {
+                    Console.Write($"{data[i]:x2} ");
                 }
-                System.Console.WriteLine();
+                Console.WriteLine();
             }
         }
 
@@ -43,23 +43,23 @@ namespace AlmeLor
             // and bits 0 to 7 the value. For example, 0x0F001201 is DS_7000, FuncA, press.
             uint deviceClass = (content >> 24) & 0xff;
             uint eventCode = (content >> 8) & 0xffff;
-            uint eventValue = (content) & 0xff;
+            uint eventValue = content & 0xff;
 
             // An unknown class or button code makes the parse fail, and the event should not be
             // used.
-            if (!Enum.IsDefined(typeof(AlmeLor.Device.DeviceClass), (int)(deviceClass))) {
+            if (!Enum.IsDefined(typeof(AlmeLor.Device.DeviceClass), (int)deviceClass)) {
                 return false;
             }
 
-            if (eventCode > 0 && !Enum.IsDefined(typeof(AlmeLor.Button.Button), (int)(eventCode))) {
+            if (eventCode > 0 && !Enum.IsDefined(typeof(AlmeLor.Button.Button), (int)eventCode)) {
                 return false;
             }
 
-            AlmeLor.Device.DeviceClass cls = (AlmeLor.Device.DeviceClass)((int)(deviceClass));
+            AlmeLor.Device.DeviceClass cls = (AlmeLor.Device.DeviceClass)((int)deviceClass);
             eventDescr.deviceClass = cls;
 
             if (eventCode > 0) {
-                AlmeLor.Button.Button button = (AlmeLor.Button.Button)((int)(eventCode));
+                AlmeLor.Button.Button button = (AlmeLor.Button.Button)((int)eventCode);
                 eventDescr.type = DeviceEventType.ButtonEvent;
                 eventDescr.buttonEventCode = button;
                 eventDescr.buttonEventValue = eventValue;

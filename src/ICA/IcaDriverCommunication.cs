@@ -76,7 +76,7 @@ namespace AlmeLor.ICA
 			// mismatched reply.
 			VelvodorConnection.VelvodorComRequestPacket request = new VelvodorConnection.VelvodorComRequestPacket
 			{
-				PacketLength = 6, Signature = (0x4849), Content = (1)
+				PacketLength = 6, Signature = 0x4849, Content = 1
 			};
 			
 

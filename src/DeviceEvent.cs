@@ -1,6 +1,5 @@
 namespace AlmeLor
 {
-	using Microsoft.Win32;
 	using AlmeLor.Button;
 	using AlmeLor.Device;
 	

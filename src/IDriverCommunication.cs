@@ -1,7 +1,5 @@
 namespace AlmeLor
 {
-    using AlmeLor.RDP;
-
     /// <summary>
     /// Remote content mode.
     /// </summary>

@@ -27,8 +27,6 @@ namespace AlmeLor.RDP
                 if (verbose) {
                     Console.WriteLine($"RDP Error: WTSVirtualChannelOpen() failed: {Marshal.GetLastWin32Error()}");
                 }
-
-                return;
             }
         }
 
@@ -102,7 +100,7 @@ namespace AlmeLor.RDP
                             int TimeOut, // in ms
                             byte[] data,
                             int length, 
-                            ref int bytesReaded);
+                            ref int bytesRead);
 
             [DllImport("Wtsapi32.dll", EntryPoint = "WTSVirtualChannelClose")]
             public static extern Boolean WTSVirtualChannelClose(IntPtr channelHandle);

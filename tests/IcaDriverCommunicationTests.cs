@@ -12,7 +12,7 @@ namespace AlmeLor.Tests
 	public class IcaDriverCommunicationTests
 	{
 		/// <summary>
-		/// A 15-byte response of device 7, vendor 0x7b4, product 0x24f.
+		/// A 15-byte response of device 7, vendor VENDOR_MINOZA, product 0x24f.
 		/// </summary>
 		private static byte[] Response(uint content, byte queued = 0, ushort signature = 0x4849)
 		{
@@ -20,7 +20,7 @@ namespace AlmeLor.Tests
 			BinaryPrimitives.WriteUInt16LittleEndian(data.AsSpan(0), 15);
 			BinaryPrimitives.WriteUInt16LittleEndian(data.AsSpan(2), signature);
 			BinaryPrimitives.WriteUInt16LittleEndian(data.AsSpan(4), 7);
-			BinaryPrimitives.WriteUInt16LittleEndian(data.AsSpan(6), 0x7b4);
+			BinaryPrimitives.WriteUInt16LittleEndian(data.AsSpan(6), DeviceClassHelper.VENDOR_MINOZA);
 			BinaryPrimitives.WriteUInt16LittleEndian(data.AsSpan(8), 0x24f);
 			BinaryPrimitives.WriteUInt32LittleEndian(data.AsSpan(10), content);
 			data[14] = queued;
@@ -45,7 +45,7 @@ namespace AlmeLor.Tests
 				Assert.True(ica.ReadEventcode(out DeviceEvent e));
 				Assert.Equal(DeviceEventType.Connect, e.type);
 				Assert.Equal(DeviceClass.DS_7000, e.deviceClass);
-				Assert.Equal((7u, 0x7b4u, 0x24fu), (e.deviceId, e.usbVendor, e.usbProduct));
+				Assert.Equal((7u, (uint)DeviceClassHelper.VENDOR_MINOZA, 0x24fu), (e.deviceId, e.usbVendor, e.usbProduct));
 
 				Assert.True(ica.ReadEventcode(out e));
 				Assert.Equal(DeviceEventType.ButtonEvent, e.type);

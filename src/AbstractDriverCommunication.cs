@@ -55,13 +55,11 @@ namespace AlmeLor
                 return false;
             }
 
-            AlmeLor.Device.DeviceClass cls = (AlmeLor.Device.DeviceClass)((int)deviceClass);
-            eventDescr.deviceClass = cls;
+            eventDescr.deviceClass = (AlmeLor.Device.DeviceClass)deviceClass;
 
             if (eventCode > 0) {
-                AlmeLor.Button.Button button = (AlmeLor.Button.Button)((int)eventCode);
                 eventDescr.type = DeviceEventType.ButtonEvent;
-                eventDescr.buttonEventCode = button;
+                eventDescr.buttonEventCode = (AlmeLor.Button.Button)eventCode;
                 eventDescr.buttonEventValue = eventValue;
             } else if (eventValue == 0) {
                 eventDescr.type = DeviceEventType.Disconnect;
